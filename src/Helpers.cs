@@ -70,11 +70,11 @@ namespace SettingsConverter
             {
                 // interpret, it must be only numbers
                 int a = Helpers.GetINT(parts[0], 0);
-                // A one-digit minor is read as tenths, so "3.5" is 3.50, not 3.05.
+                // A one-digit minor is a command number, so "3.5" is 3.05.
                 if (parts[1].Length == 1)
                 {
-                    // add 0 to the end
-                    parts[1] += "0";
+                    // add 0 to the front
+                    parts[1] = "0" + parts[1];
                 }
                 int b = Helpers.GetINT(parts[1], 0);
                 return a * 100 + b;
