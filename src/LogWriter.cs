@@ -8,6 +8,7 @@ namespace SettingsConverter
     {
 
         static StreamWriter theWriter;
+        static string theFile;
         static bool debug;
         static bool debug_message;
 
@@ -24,6 +25,7 @@ namespace SettingsConverter
             // Overwrites any existing file; init must run before any log call or theWriter is
             // null.
             theWriter = new StreamWriter(file);
+            theFile = file;
             Userdiagnostics = new List<string>();
         }
 
@@ -31,6 +33,7 @@ namespace SettingsConverter
         {
             if (debug)
             {
+                theWriter = theWriter ?? new StreamWriter(theFile, true);
                 theWriter.WriteLine("DEBUG: " + txt);
                 // Flushing each line keeps the file complete even if Close is never reached.
                 theWriter.Flush();
@@ -39,6 +42,8 @@ namespace SettingsConverter
 
         public static void log(string txt)
         {
+            // After Close the file is opened again and appended to.
+            theWriter = theWriter ?? new StreamWriter(theFile, true);
             theWriter.WriteLine(txt);
             theWriter.Flush();
             Userdiagnostics.Add(txt);
@@ -54,7 +59,11 @@ namespace SettingsConverter
 
         public static void Close()
         {
-            theWriter.Close();
+            if (theWriter != null)
+            {
+                theWriter.Close();
+            }
+            theWriter = null;
         }
     }
 }

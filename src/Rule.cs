@@ -407,9 +407,9 @@ namespace SettingsConverter
                                 Object source_val_STRING = settingsAccess.SourceBasicSetting(copy_from).Value;
                                 String val_STRING = Convert.ToString(source_val_STRING);
 
-                                // Texts are cut to 39 characters; a text of exactly 39 characters
-                                // is unchanged but still reported as shortened.
-                                if (val_STRING.Length >= 39)
+                                // Texts longer than 39 characters are cut to 39 and reported as
+                                // shortened.
+                                if (val_STRING.Length > 39)
                                 {
                                     val_STRING = val_STRING.Substring(0, 39);
                                     string warning_text = "text for element " + Args[3] + " was shortened";

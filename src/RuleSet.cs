@@ -265,8 +265,7 @@ namespace SettingsConverter
         /// </summary>
         private String crawl(String target, RuleSet rs, String list, ref Int32 recursiondepth)
         {
-            // The counter is shared across the whole search and caps the number of visits at the
-            // number of rule sets, so cycles end; a long but valid chain can also be cut off.
+            // The counter is the depth of this branch and caps a chain at the number of rule sets.
             if (recursiondepth++ > this.Count())
             {
                 return "";
@@ -281,8 +280,15 @@ namespace SettingsConverter
 
             foreach (var r in rss)
             {              
-                // The first path found is returned, not the shortest one.
-                String p1 = crawl(target, r, list + "," + r.ID.ToString(), ref recursiondepth);
+                // A set already on this chain is not entered again, so a cycle ends there.
+                if (("," + list + ",").Contains("," + r.ID.ToString() + ","))
+                {
+                    continue;
+                }
+                // The first path found is returned, not the shortest one. Each branch counts its
+                // own depth, so dead ends tried before it do not use up the cap.
+                Int32 depth = recursiondepth;
+                String p1 = crawl(target, r, list + "," + r.ID.ToString(), ref depth);
                 if (p1 != "")
                 {
                     return p1;

@@ -107,8 +107,8 @@ namespace SettingsConverter
                 if (path.Contains(i) == false)
                 {
                     AllRuleSets[i].Clear();   // delete all ruleset contents
-                    // Sets not on the path are nulled and cannot be used by a later Convert on
-                    // this same instance.
+                    // Sets not on the path are nulled; all sets are read again at the end of
+                    // Convert for the next sid tag.
                     AllRuleSets[i] = null;    // dispose ruleset
                     GC.Collect();
                     GC.WaitForPendingFinalizers();
@@ -144,8 +144,9 @@ namespace SettingsConverter
 
             // Shows a modal box, so Convert blocks until the user dismisses it.
             MessageBox.Show("Conversion log-file can be found in <" + Helpers.AssemblyDirectory + "\\conversionlog.txt>");
-            // After Close any further log call throws until init runs again.
+            // Close releases the file; a later Convert on this instance appends to it.
             LogWriter.Close();   // close at the end
+            AllRuleSets = new RuleSets(Helpers.AssemblyDirectory);
 
         }
     }

@@ -18,10 +18,12 @@ namespace Tests
         public SettingsAccess Access = new SettingsAccess();
         public UserMessages Messages = new UserMessages();
         public int BoxesClosed;
+        SampleISettingsConversionLibrary2 library;
 
+        /// <summary>Runs on the same plug-in instance each time, as the host does for each sid tag.</summary>
         public Host Run(string source)
         {
-            var library = new SampleISettingsConversionLibrary2();
+            library = library ?? new SampleISettingsConversionLibrary2();
             Assert.Equal("SettingsConverter", library.Specification);
             Assert.True(library.CanConvertFrom(source));
 

@@ -34,6 +34,11 @@ namespace Tests
         {
             var host = new Host().Run("chain.src");
             Assert.Equal(new[] { "first hop", "second hop" }, host.Messages.Informations);
+
+            // A second sid tag, converted by the same instance, appends to the same log.
+            host.Run("messages");
+            Assert.Equal(new[] { "first hop", "second hop", "plain thing" }, host.Messages.Informations);
+            Assert.Equal(new[] { "info: <first hop>", "info: <second hop>", "info: <plain thing>" }, File.ReadAllLines(LogFile).Where(line => line.StartsWith("info:")));
         }
 
         [Fact]
