@@ -15,10 +15,9 @@ namespace SettingsConverter
             // try to make myself from this
 
             // get all 
-            var ix = rawbytes;
             // Empty entries are dropped, so a leading or doubled backslash does not shift the
             // fields.
-            var allmembers = ix.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+            var allmembers = rawbytes.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
 
             this.bytes = new int[14];
 
@@ -32,8 +31,7 @@ namespace SettingsConverter
                 {
                     // The leading "0" makes an empty or "x.." field still parse: "x1F" becomes
                     // "0x1F" and is read as hex, "12" stays decimal.
-                    var hh = "0" + allmembers[ii];
-                    var val = Helpers.GetINT(hh, ref deok);
+                    var val = Helpers.GetINT("0" + allmembers[ii], ref deok);
                     if (deok == false)
                     {
                         // error abort

@@ -15,8 +15,7 @@ namespace SettingsConverter
             // try to make myself from this
 
             // get all
-            var ix = rawbytes;
-            var allmembers = ix.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+            var allmembers = rawbytes.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
 
             this.bytes = new int[14];
 
@@ -29,8 +28,7 @@ namespace SettingsConverter
                 {
                     // The "0" prefix lets "x.." fields parse as hex and leaves decimal fields
                     // unchanged.
-                    var hh = "0" + allmembers[ii];
-                    var val = Helpers.GetINT(hh, ref deok);
+                    var val = Helpers.GetINT("0" + allmembers[ii], ref deok);
                     if (deok == false)
                     {
                         // error abort

@@ -381,7 +381,7 @@ namespace SettingsConverter
                                 // The product is a float and is truncated toward zero when cast,
                                 // e.g. 7 with factor 0.5 gives 3; large values also lose precision
                                 // as floats.
-                                int newval_int = (int)((Int64)source_INTEGER * custom_factor);
+                                int newval_int = (int)(source_INTEGER * custom_factor);
                                 LogWriter.logDEBUG("  type =<" + type + "> fac=<" + custom_factor .ToString( System.Globalization.CultureInfo.InvariantCulture.NumberFormat)+">");
                                 LogWriter.logDEBUG("  old=<" + source_INTEGER.ToString() + "> new=<" + newval_int+ ">");
                                 settingsAccess.AddTargetBasicSetting(copy_to, newval_int);  
@@ -392,7 +392,7 @@ namespace SettingsConverter
                                 Object source_val_ANALOG = settingsAccess.SourceBasicSetting(copy_from).Value;
                                 Single val_ANALOG = Convert.ToSingle(source_val_ANALOG);
                              
-                                Single newval = (Single)(val_ANALOG * custom_factor);
+                                Single newval = val_ANALOG * custom_factor;
                                 LogWriter.logDEBUG("  type =<" + type + "> fac=<" + custom_factor.ToString(System.Globalization.CultureInfo.InvariantCulture.NumberFormat) + ">");
                                 LogWriter.logDEBUG("  old=<" + val_ANALOG.ToString(System.Globalization.CultureInfo.InvariantCulture.NumberFormat) + "> new=<" + newval.ToString(System.Globalization.CultureInfo.InvariantCulture.NumberFormat) + ">");
                                 // The scaled analog value is written as invariant text so the
@@ -546,9 +546,8 @@ namespace SettingsConverter
                        {
                            String source = Args[0].Substring(1);
                            Single val = GeneralStorage.get(source);
-                           Single n = 0;
                            LogWriter.logDEBUG("skip_if: <"+Args[0]+"> with value "+val.ToString());
-                           if (val != n)
+                           if (val != 0)
                            {
                                LogWriter.logDEBUG("  is not zero -->skip");
                                skip = true;
@@ -589,10 +588,9 @@ namespace SettingsConverter
                        {
                            String source = Args[0].Substring(1);
                            Single val = GeneralStorage.get(source);
-                           Single n = 0;
                            
                            LogWriter.logDEBUG("skip_ifnot: <" + Args[0] + "> with value " + val.ToString());
-                           if (val != n)
+                           if (val != 0)
                            {
                                LogWriter.logDEBUG("  not zero -->skip not");
                                break;

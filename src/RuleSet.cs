@@ -28,10 +28,6 @@ namespace SettingsConverter
             this.Sources = new List<String>();
             StreamReader fileReader;
 
-            // Removing the extension twice turns "20200101.CONVERT.txt" into "20200101"; the
-            // result is not used afterwards.
-            String FileNameOnly = Path.GetFileNameWithoutExtension(PathAndFile);
-            FileNameOnly = Path.GetFileNameWithoutExtension(FileNameOnly);
             //read source firmware defined in Convert.file
             fileReader = new StreamReader(File.OpenRead(PathAndFile));
             while (!fileReader.EndOfStream)

@@ -37,8 +37,7 @@ namespace SettingsConverter
             // log() reaches the file.
             LogWriter.init(Helpers.AssemblyDirectory + "\\conversionlog.txt", false, false);
             LogWriter.log("---Conversion log----");
-            var ix = DateTime.Now;
-            LogWriter.log(ix.ToShortDateString() + " " + DateTime.Now.ToShortTimeString());
+            LogWriter.log(DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString());
 
 
             LM_mapper.init();   // initialize to 0..9999
