@@ -16,7 +16,7 @@ namespace SettingsConverter
         public static void init()
         {
             // all values must be initialized as 0..9999
-            for (int ii = 0; ii < 10000; ii++)
+            for (int ii = 0; ii < theMap.Length; ii++)
             {
                 theMap[ii] = ii;
             }

@@ -22,12 +22,12 @@ namespace SettingsConverter
             this.bytes = new int[14];
 
             // Any count other than exactly 14 fields falls through to the defaults below.
-            if (allmembers.Count() == 14)
+            if (allmembers.Count() == this.bytes.Length)
             {
 
                 // get this
                 bool deok = true;
-                for (int ii = 0; ii < 14; ii++)
+                for (int ii = 0; ii < this.bytes.Length; ii++)
                 {
                     // The leading "0" makes an empty or "x.." field still parse: "x1F" becomes
                     // "0x1F" and is read as hex, "12" stays decimal.

@@ -19,12 +19,12 @@ namespace SettingsConverter
 
             this.bytes = new int[14];
 
-            if (allmembers.Count() == 14)
+            if (allmembers.Count() == this.bytes.Length)
             {
 
                 // get this
                 bool deok = true;
-                for (int ii = 0; ii < 14; ii++)
+                for (int ii = 0; ii < this.bytes.Length; ii++)
                 {
                     // The "0" prefix lets "x.." fields parse as hex and leaves decimal fields
                     // unchanged.
