@@ -11,9 +11,9 @@ namespace SettingsConverter
     {
         public static int GetINT(string TheString, int Default)
         {
-            bool dummy = true;
-            var value = GetINT(TheString, ref dummy);
-            if (dummy == false)
+            bool ok = true;
+            var value = GetINT(TheString, ref ok);
+            if (ok == false)
             {
                 return Default;
             }

@@ -27,7 +27,7 @@ namespace SettingsConverter
         /// </summary>
         /// <param name="settingsAccess">The settings access.</param>
         /// <param name="userMessages">The user messages.</param>
-        /// <returns>true, if further execution of ruleset should stop</returns>
+        /// <returns>true, if the next rule of the ruleset should be skipped</returns>
         public bool execute(ISettingsAccess2 settingsAccess, IUserMessages userMessages)
         {
 
@@ -537,8 +537,8 @@ namespace SettingsConverter
                     break;
 
                     
-                // With "*var" the later rules are skipped when the stored variable is nonzero;
-                // otherwise they are skipped when the source setting's text exactly equals the
+                // With "*var" the next rule is skipped when the stored variable is nonzero;
+                // otherwise it is skipped when the source setting's text exactly equals the
                 // third argument.
                 case "skip_if:":
                    {
@@ -560,16 +560,16 @@ namespace SettingsConverter
                        else
                         {
                             String source_path = Args[0] + "." + Args[1];
-                            String op_val = Args[2];
+                            String expected_val = Args[2];
                             Object actual_val_obj = settingsAccess.SourceBasicSetting(source_path).Value;
                             String actual_val =actual_val_obj.ToString();
 
 
-                            LogWriter.logDEBUG("skip_if: <" + source_path + "> for value <"+op_val+">  actual value is <"+ actual_val + ">");
+                            LogWriter.logDEBUG("skip_if: <" + source_path + "> for value <"+expected_val+">  actual value is <"+ actual_val + ">");
 
                             // The comparison is on text and case-sensitive, so "True" does not
                             // match "true" and "1.0" does not match "1".
-                            if (actual_val == op_val)
+                            if (actual_val == expected_val)
                             {
                                 LogWriter.logDEBUG("  same -->skip");
                                 skip = true;
@@ -580,7 +580,7 @@ namespace SettingsConverter
                        }
                 }
 
-                // Inverse of "skip_if:": later rules are skipped when the variable is zero, or
+                // Inverse of "skip_if:": the next rule is skipped when the variable is zero, or
                 // when the source text differs from the expected value.
                 case "skip_ifnot:":
                    {
@@ -603,14 +603,14 @@ namespace SettingsConverter
                        else
                        {
                            String source_path = Args[0] + "." + Args[1];
-                           String well_val = Args[2];
+                           String expected_val = Args[2];
                            Object actual_val_obj = settingsAccess.SourceBasicSetting(source_path).Value;
                            String actual_val = actual_val_obj.ToString();
 
 
-                           LogWriter.logDEBUG("skip_ifnot: <" + source_path + "> for value <" + well_val + ">  actual value is <" + actual_val + ">");
+                           LogWriter.logDEBUG("skip_ifnot: <" + source_path + "> for value <" + expected_val + ">  actual value is <" + actual_val + ">");
 
-                           if (actual_val != well_val)
+                           if (actual_val != expected_val)
                            {
                                LogWriter.logDEBUG("  not same -->skip");
                                skip = true;
@@ -621,8 +621,7 @@ namespace SettingsConverter
                        }
 
                     }
-                // An unknown command also returns true, which the return contract treats as a
-                // request to stop the rest of the rule set.
+                // An unknown command also returns true, so the rule after it is skipped.
                 default:
                     userMessages.AddWarning("Error occurred <unreckognized conversion command>");
                     return true;

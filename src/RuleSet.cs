@@ -182,11 +182,11 @@ namespace SettingsConverter
                 bool isRuleFile = false;
                 // A valid name is eight digits, an optional underscore and two characters, then
                 // ".CONVERT.txt"; the dot before "txt" is unescaped and matches any character.
-                System.Text.RegularExpressions.Regex LogicFileRegEx = new System.Text.RegularExpressions.Regex("^\\d{8}\\.CONVERT.txt$");
-                isRuleFile = LogicFileRegEx.IsMatch(onlyName);
+                System.Text.RegularExpressions.Regex RuleFileRegEx = new System.Text.RegularExpressions.Regex("^\\d{8}\\.CONVERT.txt$");
+                isRuleFile = RuleFileRegEx.IsMatch(onlyName);
                 //Rule files may also carry a two character suffix after the date
-                LogicFileRegEx = new System.Text.RegularExpressions.Regex("^\\d{8}_..\\.CONVERT.txt$");
-                isRuleFile |= LogicFileRegEx.IsMatch(onlyName);
+                RuleFileRegEx = new System.Text.RegularExpressions.Regex("^\\d{8}_..\\.CONVERT.txt$");
+                isRuleFile |= RuleFileRegEx.IsMatch(onlyName);
                 if (isRuleFile)
                 {
                     this.Add(new RuleSet(Filename, FileCounter++));

@@ -121,20 +121,20 @@ namespace SettingsConverter
             // or stub data in SupportedSpecifications() to SettingsAccess.SetChanges(Dictionary<string, string> changes)
             foreach (var entry in path)
             {
-                var rule = AllRuleSets[entry];
+                var ruleSet = AllRuleSets[entry];
 
                 // A rule returning true skips exactly the next rule in the same set; the skip does
                 // not carry into the next set.
-                bool flag = false;
-                foreach (var one in rule)
+                bool skipNext = false;
+                foreach (var rule in ruleSet)
                 {
-                    if (flag)
+                    if (skipNext)
                     {
-                        flag = false;
+                        skipNext = false;
                         continue;    // take next
                     }
 
-                    flag = one.execute(settingsAccess, userMessages);
+                    skipNext = rule.execute(settingsAccess, userMessages);
                 }
 
 
