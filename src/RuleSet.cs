@@ -259,7 +259,7 @@ namespace SettingsConverter
         /// Depth-first search over chained rule sets: a set's targets become the sources of the
         /// next sets; the comma-separated ID path is returned, or "" when none leads to the target.
         /// </summary>
-        private String crawl(String target, RuleSet rs, String list, ref Int32 recursiondepth)
+        private String crawl(String target, RuleSet rs, String list, Int32 recursiondepth)
         {
             // The counter is the depth of this branch and caps a chain at the number of rule sets.
             if (recursiondepth++ > this.Count())
@@ -281,10 +281,9 @@ namespace SettingsConverter
                 {
                     continue;
                 }
-                // The first path found is returned, not the shortest one. Each branch counts its
-                // own depth, so dead ends tried before it do not use up the cap.
-                Int32 depth = recursiondepth;
-                String p1 = crawl(target, r, list + "," + r.ID.ToString(), ref depth);
+                // The first path found is returned, not the shortest one. The depth is passed by
+                // value, so dead ends tried before a branch do not use up its cap.
+                String p1 = crawl(target, r, list + "," + r.ID.ToString(), recursiondepth);
                 if (p1 != "")
                 {
                     return p1;
@@ -318,7 +317,7 @@ namespace SettingsConverter
                     if (r != null)
                     {
                         Int32 rec = 0;
-                        chainString = crawl(target, r, r.ID.ToString(), ref rec);
+                        chainString = crawl(target, r, r.ID.ToString(), rec);
                         if (chainString != "")
                         {
                             break;
